@@ -49,11 +49,11 @@ public class CameraZoom : MonoBehaviour
         PlaySettings _settings = FindObjectOfType<PlaySettings>();
         if(_settings != null)
         {
-            if(_settings.mode == PlaySettings.PlayMode.OFFLINE)
+            if(_settings.mode == PlaySettings.Mode.Desktop)
             {
                 foreach(Camera _cam in cameras)
                 {
-                    // In offline mode the cameras stop rendering in stereo, so they work as
+                    // In desktop mode the cameras stop rendering in stereo, so they work as
                     // ordinary desktop views.
                     _cam.stereoTargetEye = StereoTargetEyeMask.None;
                 }
@@ -97,7 +97,7 @@ public class CameraZoom : MonoBehaviour
             {
                 // Spreading the fingers lowers the FOV, zooming in, unless inverted; the result
                 // always stays inside FOVRange.
-                _cam.fieldOfView = Mathf.Clamp(_cam.fieldOfView - (difference * settings.touchZoomSpeed * (settings.invertTouchZoom ? 1 : -1)), FOVRange.x, FOVRange.y);
+                _cam.fieldOfView = Mathf.Clamp(_cam.fieldOfView - (difference * settings.touchZoomSpeed * (settings.invertTouchZoom ? -1 : 1)), FOVRange.x, FOVRange.y);
             }
         }
         else

@@ -160,7 +160,7 @@ public class Initialization : MonoBehaviour
                     Debug.Log(feedback.text);
 
                     spinner.gameObject.SetActive(false);
-                    break;
+                    yield break;
                 }
 
                 var downloadStatus = downloadScene.GetDownloadStatus();

@@ -88,7 +88,7 @@ namespace Jalvatec.Course
                         {
                             // Captures this row, so selecting the objective marks its own row; the
                             // first Image found in the row gets the sprite.
-                            childObject.GetComponentInChildren<Image>().overrideSprite = objectiveCompletedSprite;
+                            childObject.GetComponentInChildren<Image>(true).overrideSprite = objectiveCompletedSprite;
                         });
 
                         // if sound is present add it to the objective's onSelect event
@@ -102,7 +102,7 @@ namespace Jalvatec.Course
                         }
 
                         //reset the completion sprite, it is only set once the objective is selected.
-                        childObject.GetComponentInChildren<Image>().overrideSprite = null;
+                        childObject.GetComponentInChildren<Image>(true).overrideSprite = null;
                     }
                     
                     else

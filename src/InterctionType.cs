@@ -1,0 +1,7 @@
+/// <summary>
+/// The kind of an Interaction; no caller names a value yet.
+/// </summary>
+public enum InterctionType
+{
+    NONE
+}
