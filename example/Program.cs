@@ -107,12 +107,24 @@ public static class Program
     public static void Show()
     {
         Console.WriteLine($"Scene {UnityEngine.SceneManagement.SceneManager.GetActiveScene().name}, XR {(XRSettings.enabled ? "on" : "off")}, frame rate {Application.targetFrameRate}, event system {(EventSystem.current ? EventSystem.current.name : "none")}");
-        foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject))
+        foreach (var root in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
         {
-            var parts = Describe(go).ToList();
-            if (parts.Count > 0)
+            Show(root, "  ");
+        }
+    }
+
+    static void Show(Transform transform, string indent)
+    {
+        var parts = Describe(transform.gameObject).ToList();
+        if (parts.Count > 0)
+        {
+            Console.WriteLine($"{indent}{transform.name}: {string.Join(", ", parts)}");
+        }
+        for (int i = 0; i < transform.childCount; i++)
+        {
+            if (transform.GetChild(i).gameObject.activeSelf)
             {
-                Console.WriteLine($"  {go.name}: {string.Join(", ", parts)}");
+                Show(transform.GetChild(i), indent + "  ");
             }
         }
     }

@@ -88,8 +88,14 @@ public static class Scenes
         var vrRig = Make("VRRig");
         Make("CenterEye", vrRig.transform).AddComponent<Camera>().fieldOfView = 90;
 
+        // The panels are saved in their headset layout; PlatformSwitch redoes them for the mode.
         var left = Panel("LeftPanel");
         var right = Panel("RightPanel");
+        foreach (var panel in new[] { left, right })
+        {
+            panel.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
+            panel.gameObject.AddComponent<OVRRaycaster>();
+        }
         var vrLeft = Make("VRLeftTemplate").AddComponent<RectTransform>();
         vrLeft.anchoredPosition3D = new Vector3(-0.6f, 1.4f, 1.2f);
         vrLeft.sizeDelta = new Vector2(400, 600);
