@@ -100,12 +100,12 @@ public static class Scenes
         vrLeft.anchoredPosition3D = new Vector3(-0.6f, 1.4f, 1.2f);
         vrLeft.sizeDelta = new Vector2(400, 600);
         vrLeft.rotation = Quaternion.Euler(new Vector3(0, -20, 0));
-        vrLeft.localScale = Vector3.one * 0.002f;
+        vrLeft.localScale = new Vector3(0.002f, 0.002f, 0.002f);
         var vrRight = Make("VRRightTemplate").AddComponent<RectTransform>();
         vrRight.anchoredPosition3D = new Vector3(0.6f, 1.4f, 1.2f);
         vrRight.sizeDelta = new Vector2(400, 600);
         vrRight.rotation = Quaternion.Euler(new Vector3(0, 20, 0));
-        vrRight.localScale = Vector3.one * 0.002f;
+        vrRight.localScale = new Vector3(0.002f, 0.002f, 0.002f);
 
         Text("CourseTitle", left, "").gameObject.AddComponent<CourseTitle>();
         Text("StepTitle", left, "").gameObject.AddComponent<StepTitle>();
@@ -222,6 +222,8 @@ public static class Scenes
         player.geometryOffset = models.transform;
         player.hoverMaterial = new Material("Highlight");
         player.slides = new[] { step1, step2, step3 };
+        Button("SkipBack", right, player.DecrementSlide);
+        Button("SkipNext", right, player.IncrementSlide);
         var platform = course.AddComponent<PlatformSwitch>();
         Set(platform, "desktopCamera", desktopCamera);
         Set(platform, "vrCameraRig", vrRig);
