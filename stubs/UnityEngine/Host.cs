@@ -104,7 +104,6 @@ namespace UnityEngine
         {
             frame++;
             time += frameTime;
-            Application.isPlaying = true;
             var over = pointer && pointer.activeInHierarchy && pointer.GetComponent<Collider>() is Collider c && c.enabled ? pointer : null;
             if (hovered != over)
             {
@@ -124,7 +123,7 @@ namespace UnityEngine
             }
             foreach (var b in LiveBehaviours().Where(b => b.awoken && !b.started).ToList())
             {
-                if (b.isActiveAndEnabled && !b.started)
+                if (b.isActiveAndEnabled)
                 {
                     b.started = true;
                     Send(b, "Start");
