@@ -126,14 +126,14 @@ public static class Scenes
         labels.labelObject = Make("LabelTag", right, false);
         labels.labelText = labels.labelObject.AddComponent<TextMeshProUGUI>();
 
-        Button("Back", right, null).gameObject.AddComponent<StepNavButton>().navType = StepNavButton.Nav.DecrementButton;
-        Button("Next", right, null).gameObject.AddComponent<StepNavButton>().navType = StepNavButton.Nav.IncrementButton;
+        var back = Button("Back", right, null).gameObject.AddComponent<StepNavButton>();
+        back.navType = StepNavButton.Nav.DecrementButton;
+        back.GetComponent<Button>().onClick.AddListener(back.DecrementSlide);
+        var next = Button("Next", right, null).gameObject.AddComponent<StepNavButton>();
+        next.navType = StepNavButton.Nav.IncrementButton;
+        next.GetComponent<Button>().onClick.AddListener(next.IncrementSlide);
         Text("Progress", right, "").gameObject.AddComponent<StepNavButton>().navType = StepNavButton.Nav.ProgressText;
-        var back = GameObject.Find("Back");
-        back.GetComponent<Button>().onClick.AddListener(back.GetComponent<StepNavButton>().DecrementSlide);
-        var next = GameObject.Find("Next");
-        next.GetComponent<Button>().onClick.AddListener(next.GetComponent<StepNavButton>().IncrementSlide);
-        Button("Restart", right, () => next.GetComponent<StepNavButton>().Slide(0));
+        Button("Restart", right, () => next.Slide(0));
 
         var popups = Make("Popups", right).AddComponent<PopupManager>();
         var popup = Make("Popup", right, false);

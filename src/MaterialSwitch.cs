@@ -25,11 +25,7 @@ public class MaterialSwitch : MonoBehaviour
     /// </summary>
     public void SetMaterials(Material material)
     {
-        currentMaterials = new Material[originalMaterials.Length];
-        for (int i = 0; i < currentMaterials.Length; i++)
-        {
-            currentMaterials[i] = material;
-        }
+        currentMaterials = InEverySlot(material);
         targetRenderer.materials = currentMaterials;
     }
 
@@ -38,17 +34,25 @@ public class MaterialSwitch : MonoBehaviour
         Material _hoverMaterial = FindObjectOfType<HCoursePlayer>().hoverMaterial;
         if (_hoverMaterial != null)
         {
-            Material[] _hover = new Material[currentMaterials.Length];
-            for (int i = 0; i < _hover.Length; i++)
-            {
-                _hover[i] = _hoverMaterial;
-            }
-            targetRenderer.materials = _hover;
+            targetRenderer.materials = InEverySlot(_hoverMaterial);
         }
     }
 
     private void OnMouseExit()
     {
         targetRenderer.materials = currentMaterials;
+    }
+
+    /// <summary>
+    /// One material for each of the renderer's slots.
+    /// </summary>
+    Material[] InEverySlot(Material material)
+    {
+        Material[] _materials = new Material[originalMaterials.Length];
+        for (int i = 0; i < _materials.Length; i++)
+        {
+            _materials[i] = material;
+        }
+        return _materials;
     }
 }
