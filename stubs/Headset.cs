@@ -1,6 +1,5 @@
-// Stand-in for a headset: UnityEngine.XR, UnityEngine.XR.Management, UnityEngine.SubsystemManager and
-// the headset SDK's OVRRaycaster and OVRInputModule. The loader finds a headset only when the host
-// says that one is attached (Host.headsetAttached).
+// Stand-in for a headset: UnityEngine.XR, UnityEngine.XR.Management and UnityEngine.SubsystemManager.
+// The loader finds a headset only when the host says that one is attached (Host.headsetAttached).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.XR;
