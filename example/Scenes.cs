@@ -96,16 +96,8 @@ public static class Scenes
             panel.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
             panel.gameObject.AddComponent<OVRRaycaster>();
         }
-        var vrLeft = Make("VRLeftTemplate").AddComponent<RectTransform>();
-        vrLeft.anchoredPosition3D = new Vector3(-0.6f, 1.4f, 1.2f);
-        vrLeft.sizeDelta = new Vector2(400, 600);
-        vrLeft.rotation = Quaternion.Euler(new Vector3(0, -20, 0));
-        vrLeft.localScale = new Vector3(0.002f, 0.002f, 0.002f);
-        var vrRight = Make("VRRightTemplate").AddComponent<RectTransform>();
-        vrRight.anchoredPosition3D = new Vector3(0.6f, 1.4f, 1.2f);
-        vrRight.sizeDelta = new Vector2(400, 600);
-        vrRight.rotation = Quaternion.Euler(new Vector3(0, 20, 0));
-        vrRight.localScale = new Vector3(0.002f, 0.002f, 0.002f);
+        var vrLeft = VRTemplate("VRLeftTemplate", -1);
+        var vrRight = VRTemplate("VRRightTemplate", 1);
 
         Text("CourseTitle", left, "").gameObject.AddComponent<CourseTitle>();
         Text("StepTitle", left, "").gameObject.AddComponent<StepTitle>();
@@ -242,6 +234,17 @@ public static class Scenes
         scrub.progressSlider.onValueChanged.AddListener(scrub.Scrub);
         scrub.playButton = Button("Play" + name, parent, scrub.Play);
         scrub.pauseButton = Button("Pause" + name, parent, scrub.Pause);
+    }
+
+    /// <summary>A headset panel's place, on the side given (-1 left, 1 right) and turned to face the eye.</summary>
+    static RectTransform VRTemplate(string name, float side)
+    {
+        var template = Make(name).AddComponent<RectTransform>();
+        template.anchoredPosition3D = new Vector3(0.6f * side, 1.4f, 1.2f);
+        template.sizeDelta = new Vector2(400, 600);
+        template.rotation = Quaternion.Euler(new Vector3(0, 20 * side, 0));
+        template.localScale = new Vector3(0.002f, 0.002f, 0.002f);
+        return template;
     }
 
     static GameObject Part(string name, GameObject models, string material, int layer, bool active)

@@ -24,7 +24,7 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
         internal long totalBytes, downloadedBytes;
         public AsyncOperationStatus Status { get; internal set; }
         public bool IsDone { get { return Status != AsyncOperationStatus.None; } }
-        public float PercentComplete { get { return totalBytes > 0 ? (float)downloadedBytes / totalBytes : IsDone ? 1 : 0; } }
+        public float PercentComplete { get { return GetDownloadStatus().Percent; } }
         public DownloadStatus GetDownloadStatus() { return new DownloadStatus { TotalBytes = totalBytes, DownloadedBytes = downloadedBytes, IsDone = IsDone }; }
         object IEnumerator.Current { get { return null; } }
         bool IEnumerator.MoveNext() { return !IsDone; }
@@ -64,6 +64,12 @@ namespace UnityEngine.AddressableAssets
             downloaded.Clear();
         }
 
+        /// <summary>The bytes of the address not yet downloaded; 0 for one the catalog lacks.</summary>
+        static long Missing(string address)
+        {
+            return address != null && catalog.ContainsKey(address) && !downloaded.Contains(address) ? catalog[address].bytes : 0;
+        }
+
         static string Address(object key) { return (key as AssetReference)?.RuntimeKey as string ?? key as string; }
 
         public static AsyncOperationHandle InitializeAsync() { return new AsyncOperationHandle { Status = AsyncOperationStatus.Succeeded }; }
@@ -76,7 +82,7 @@ namespace UnityEngine.AddressableAssets
             return new AsyncOperationHandle<long>
             {
                 Status = known ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed,
-                Result = known && !downloaded.Contains(address) ? catalog[address].bytes : 0
+                Result = Missing(address)
             };
         }
 
@@ -97,12 +103,8 @@ namespace UnityEngine.AddressableAssets
 
         static AsyncOperationHandle Download(string address, System.Action<string> then)
         {
-            var handle = new AsyncOperationHandle();
+            var handle = new AsyncOperationHandle { totalBytes = Missing(address) };
             bool known = address != null && catalog.ContainsKey(address);
-            if (known && !downloaded.Contains(address))
-            {
-                handle.totalBytes = catalog[address].bytes;
-            }
             Host.tickers.Add(() =>
             {
                 if (!known || !Host.HasScene(catalog[address].scene))
