@@ -95,7 +95,7 @@ public class HCoursePlayer : MonoBehaviour
         SwapMaterial(index, true);
 
         // Selectables
-        List<CourseLabel> _courseLabels = FindObjectOfType<HCoursePlayer>().GetCurrentSlide().labels;
+        List<CourseLabel> _courseLabels = GetCurrentSlide().labels;
         
         // This loop restores the colliders for labels specified for this step.
         for (int k = 0; k < _courseLabels.Count; k++)

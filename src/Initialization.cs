@@ -53,6 +53,7 @@ public class Initialization : MonoBehaviour
         }
 
         var downloadSizeBytes = downloadSizeHandle.Result;
+        Addressables.Release(downloadSizeHandle);
 
         // A size of zero means everything the scene depends on is already cached locally, so the
         // download step is skipped.
@@ -87,6 +88,7 @@ public class Initialization : MonoBehaviour
                         feedback.text = message;
                     if (spinner != null)
                         spinner.gameObject.SetActive(false);
+                    Addressables.Release(downloadDependenciesHandle);
                     yield break;
                 }
 
@@ -101,6 +103,7 @@ public class Initialization : MonoBehaviour
 
                 Debug.Log($"{downloadDependenciesHandle.PercentComplete * 100:0}% ({percentCompleted:0}/{totalMb:0} MB)");
             }
+            Addressables.Release(downloadDependenciesHandle);
 
             Debug.Log("Download complete");
             if(feedback != null)
@@ -132,6 +135,7 @@ public class Initialization : MonoBehaviour
         yield return downloadSizeHandle;
 
         var downloadSizeBytes = downloadSizeHandle.Result;
+        Addressables.Release(downloadSizeHandle);
         var noUpdates = downloadSizeBytes == 0;
 
         // The load starts before the branch, so it runs in both cases. With nothing to download,

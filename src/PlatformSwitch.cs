@@ -175,13 +175,17 @@ public class PlatformSwitch : MonoBehaviour
     /// <summary>
     /// Converts panels to world-space canvases placed from the VR template transforms. Every left
     /// panel gets the left template and every right panel the right one, so panels on one side
-    /// share a position.
+    /// share a position. Null panel slots are skipped.
     /// </summary>
     void SetupVRUI()
     {
         #region Panels
         foreach (RectTransform panel in leftPanels)
         {
+            if (panel == null)
+            {
+                continue;
+            }
             panel.gameObject.GetComponent<Canvas>().renderMode = RenderMode.WorldSpace;
             CopyRectTransform(vrLeftUISettings, panel);
             OVRRaycaster ovr = panel.gameObject.GetComponent<OVRRaycaster>();
@@ -197,6 +201,10 @@ public class PlatformSwitch : MonoBehaviour
 
         foreach (RectTransform panel in rightPanels)
         {
+            if (panel == null)
+            {
+                continue;
+            }
             // Active state is flipped here and flipped back below, so each right panel ends in the
             // state it started in.
             panel.gameObject.SetActive(!panel.gameObject.activeSelf);

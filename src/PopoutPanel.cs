@@ -31,6 +31,11 @@ public class PopoutPanel : MonoBehaviour
         HCoursePlayer.OnSlideChanged += SlideChange;
     }
 
+    void OnDestroy()
+    {
+        HCoursePlayer.OnSlideChanged -= SlideChange;
+    }
+
     void SlideChange()
     {
         onSlideChange.Invoke();

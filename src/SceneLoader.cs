@@ -57,6 +57,7 @@ public class SceneLoader : MonoBehaviour
         yield return downloadSizeHandle;
 
         var downloadSizeBytes = downloadSizeHandle.Result;
+        Addressables.Release(downloadSizeHandle);
         if (downloadSizeBytes == 0)
         {
             Debug.Log("Content already downloaded");
@@ -76,6 +77,7 @@ public class SceneLoader : MonoBehaviour
                 if (status == AsyncOperationStatus.Failed)
                 {
                     Debug.LogError($"Failed download {scene} dependencies");
+                    Addressables.Release(downloadDependenciesHandle);
                     yield break;
                 }
 
@@ -88,6 +90,7 @@ public class SceneLoader : MonoBehaviour
                 if (progressText != null)
                     progressText.text = $"{downloadDependenciesHandle.PercentComplete * 100:0}% ({percentCompleted:0}/{totalMb:0} MB)";
             }
+            Addressables.Release(downloadDependenciesHandle);
 
             if (progressText != null)
                 progressText.text = "Download Complete";

@@ -101,6 +101,9 @@ namespace UnityEngine.AddressableAssets
             }));
         }
 
+        /// <summary>The stand-in holds nothing for a handle, so releasing one frees nothing.</summary>
+        public static void Release(AsyncOperationHandle handle) { }
+
         static AsyncOperationHandle Download(string address, System.Action<string> then)
         {
             var handle = new AsyncOperationHandle { totalBytes = Missing(address) };

@@ -85,7 +85,9 @@ public class CourseTests : Play
     public void StepObjectives_HiddenMissingTargetAndNone()
     {
         Open("Course");
-        Get<HCoursePlayer>("Course").slides[2].objectives.Clear();
+        var slides = Get<HCoursePlayer>("Course").slides;
+        slides[2].objectives.Clear();
+        slides[2].labels.Add(new CourseLabel { target = slides[1].objectives[1].actionTarget, text = "Frame" });
         Run("click Next");
         Assert.True(Row(0).gameObject.activeSelf && !Row(1).gameObject.activeSelf && Row(2).gameObject.activeSelf);
         Assert.Equal("Read the manual", Row(2).GetChild(0).GetComponent<TMP_Text>().text);
@@ -94,6 +96,8 @@ public class CourseTests : Play
         Run("click Next");
         Assert.False(Get<TMP_Text>("Objectives").enabled);
         Assert.Empty(Get("Objectives").GetComponentsInChildren<Image>());
+        Run("select Frame");
+        Assert.DoesNotContain("Chime", output.ToString());
     }
 
     [Fact]
@@ -156,5 +160,10 @@ public class CourseTests : Play
         Run("click Next", "wait 0.3");
         Assert.Equal(1, drawer.localScale.y);
         Assert.True(Active("Retract") && !Active("Expand"));
+
+        bool oldDrawerCalled = false;
+        Get<PopoutPanel>("Drawer").onSlideChange.AddListener(() => oldDrawerCalled = true);
+        Run("click Menu", "click Direct", "wait 0.1", "click Next");
+        Assert.False(oldDrawerCalled);
     }
 }

@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -41,6 +42,21 @@ public class ViewTests : Play
         Run("wait 0.6");
         Assert.Contains("Starting XR...", output.ToString());
         Assert.True(LaunchVRButton.isPresent());
+        Assert.True(Active("VRRig") && !Active("DesktopCamera"));
+
+        Host.RegisterScene("Course", () =>
+        {
+            Scenes.Course();
+            foreach (var side in new[] { "left", "right" })
+            {
+                var panels = typeof(PlatformSwitch).GetField(side + "Panels", BindingFlags.Instance | BindingFlags.NonPublic);
+                var platform = Get<PlatformSwitch>("Course");
+                panels.SetValue(platform, new[] { null, ((RectTransform[])panels.GetValue(platform))[0] });
+            }
+        });
+        Course("VR");
+        Run("wait 0.6");
+        Assert.Equal(RenderMode.WorldSpace, Get<Canvas>("RightPanel").renderMode);
         Assert.True(Active("VRRig") && !Active("DesktopCamera"));
     }
 

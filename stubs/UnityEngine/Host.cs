@@ -297,6 +297,7 @@ namespace UnityEngine
                 }
                 foreach (var t in go.GetComponentsInChildren<Transform>(true))
                 {
+                    t.gameObject.components.Where(c => c.awoken).ToList().ForEach(c => Send(c, "OnDestroy"));
                     t.gameObject.destroyed = true;
                     t.gameObject.components.ForEach(c => c.destroyed = true);
                     objects.Remove(t.gameObject);
@@ -308,6 +309,10 @@ namespace UnityEngine
             if (component is Behaviour b && b.awoken && b.isActiveAndEnabled)
             {
                 Send(b, "OnDisable");
+            }
+            if (component.awoken)
+            {
+                Send(component, "OnDestroy");
             }
             StopCoroutines(component, null);
             component.gameObject.components.Remove(component);

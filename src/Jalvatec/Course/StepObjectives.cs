@@ -128,9 +128,9 @@ namespace Jalvatec.Course
 
         static void SetupColliders(List<Objective> currentObjectives, List<Objective> previousObjectives)
         {
-            // Previous targets are reset only when the new slide has objectives, and before the
-            // current ones are set, so a target shared by both slides ends up enabled.
-            if (currentObjectives.Count > 0)
+            // Previous targets are reset before the current ones are set, so a target shared by
+            // both slides ends up enabled.
+            if (previousObjectives.Count > 0)
             {
                 for (int i = 0; i < previousObjectives.Count; i++)
                 {
