@@ -78,18 +78,18 @@ public class CameraZoom : MonoBehaviour
         if (Input.touchCount == 2)
         {
             // Store both touches.
-            Touch touch = Input.GetTouch(0);
-            Touch touchTwo = Input.GetTouch(1);
+            Touch touchZero = Input.GetTouch(0);
+            Touch touchOne = Input.GetTouch(1);
 
             // Subtracting deltaPosition gives where each finger was last frame; if the fingers
             // spread from 100 to 120 px, the difference is +20.
-            Vector2 touchZero = touch.position - touch.deltaPosition;
-            Vector2 touchOne = touchTwo.position - touchTwo.deltaPosition;
+            Vector2 touchZeroPrevPos = touchZero.position - touchZero.deltaPosition;
+            Vector2 touchOnePrevPos = touchOne.position - touchOne.deltaPosition;
 
             float prevMagnitude, currentMagnitude;
 
-            prevMagnitude = (touchZero - touchOne).magnitude;
-            currentMagnitude = (touch.position - touchTwo.position).magnitude;
+            prevMagnitude = (touchZeroPrevPos - touchOnePrevPos).magnitude;
+            currentMagnitude = (touchZero.position - touchOne.position).magnitude;
 
             float difference = currentMagnitude - prevMagnitude;
 

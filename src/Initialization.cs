@@ -92,16 +92,16 @@ public class Initialization : MonoBehaviour
                     yield break;
                 }
 
-                // This is megabytes received, not a percentage. With PercentComplete 0.5 and
-                // 20,971,520 bytes it is 10, shown as "50% (10/20 MB)".
-                var percentCompleted = downloadDependenciesHandle.PercentComplete * downloadSizeBytes / 1024f / 1024f;
+                // Megabytes received: with PercentComplete 0.5 and 20,971,520 bytes it is 10, shown
+                // as "50% (10/20 MB)".
+                var downloadedMb = downloadDependenciesHandle.PercentComplete * downloadSizeBytes / 1024f / 1024f;
 
                 if (progressSlider != null)
                     progressSlider.value = downloadDependenciesHandle.PercentComplete;
                 if (feedback != null)
-                    feedback.text = $"{downloadDependenciesHandle.PercentComplete * 100:0}% ({percentCompleted:0}/{totalMb:0} MB)";
+                    feedback.text = $"{downloadDependenciesHandle.PercentComplete * 100:0}% ({downloadedMb:0}/{totalMb:0} MB)";
 
-                Debug.Log($"{downloadDependenciesHandle.PercentComplete * 100:0}% ({percentCompleted:0}/{totalMb:0} MB)");
+                Debug.Log($"{downloadDependenciesHandle.PercentComplete * 100:0}% ({downloadedMb:0}/{totalMb:0} MB)");
             }
             Addressables.Release(downloadDependenciesHandle);
 

@@ -54,11 +54,11 @@ public class PopupManager : MonoBehaviour
                     title.gameObject.SetActive(active);
                 }
             }
-            foreach (var instructions in instructions)
+            foreach (var instruction in instructions)
             {
-                if (instructions != null)
+                if (instruction != null)
                 {
-                    instructions.gameObject.SetActive(active);
+                    instruction.gameObject.SetActive(active);
                 }
             }
             foreach (var image in images)
@@ -90,12 +90,12 @@ public class PopupManager : MonoBehaviour
     public void SetInstruction(string value)
     {
         SetPopup(true);
-        foreach (var instructions in instructions)
+        foreach (var instruction in instructions)
         {
-            if (instructions != null)
+            if (instruction != null)
             {
-                instructions.text = value;
-                instructions.gameObject.SetActive(true);
+                instruction.text = value;
+                instruction.gameObject.SetActive(true);
             }
         }
     }

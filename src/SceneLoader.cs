@@ -83,12 +83,12 @@ public class SceneLoader : MonoBehaviour
 
                 // Megabytes received: with PercentComplete 0.2 and 30 MB this reads "20% (6/30
                 // MB)".
-                var percentCompleted = downloadDependenciesHandle.PercentComplete * downloadSizeBytes / 1024f / 1024f;
+                var downloadedMb = downloadDependenciesHandle.PercentComplete * downloadSizeBytes / 1024f / 1024f;
 
                 if (progressSlider != null)
                     progressSlider.value = downloadDependenciesHandle.PercentComplete;
                 if (progressText != null)
-                    progressText.text = $"{downloadDependenciesHandle.PercentComplete * 100:0}% ({percentCompleted:0}/{totalMb:0} MB)";
+                    progressText.text = $"{downloadDependenciesHandle.PercentComplete * 100:0}% ({downloadedMb:0}/{totalMb:0} MB)";
             }
             Addressables.Release(downloadDependenciesHandle);
 

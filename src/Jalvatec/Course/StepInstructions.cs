@@ -8,19 +8,19 @@ namespace Jalvatec.Course
     {
         private void OnEnable()
         {
-            HCoursePlayer.OnSlideChanged += GetText;
+            HCoursePlayer.OnSlideChanged += SetStepInstructions;
         }
 
         private void OnDisable()
         {
-            HCoursePlayer.OnSlideChanged -= GetText;
+            HCoursePlayer.OnSlideChanged -= SetStepInstructions;
         }
 
         /// <summary>
         /// Runs on every slide change while enabled. TMP_Text takes priority over legacy Text, and
         /// with neither component present nothing is written.
         /// </summary>
-        private void GetText()
+        private void SetStepInstructions()
         {
             if (GetComponent<TMP_Text>())
             {
