@@ -108,7 +108,7 @@ public class HCoursePlayer : MonoBehaviour
             Collider _targetCollider = _targetObject.GetComponent<Collider>();
             if (_targetCollider == null)
             {
-                _targetCollider = _targetObject.AddComponent(typeof(MeshCollider)) as MeshCollider;
+                _targetCollider = _targetObject.AddComponent<MeshCollider>();
             }
             _targetCollider.enabled = true;
             

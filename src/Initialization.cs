@@ -169,9 +169,6 @@ public class Initialization : MonoBehaviour
 
                 var downloadStatus = downloadScene.GetDownloadStatus();
 
-                var progress = downloadScene.PercentComplete;
-
-                var percentCompleted = progress * downloadSizeBytes / 1024f / 1024f;
                 // The bar follows the download status rather than PercentComplete, so it measures
                 // bytes fetched, not overall load progress.
                 var progressPercent = downloadStatus.Percent;

@@ -4,9 +4,9 @@ using UnityEngine;
 public class Presets
 {
     public enum PresetType { None, Left, Right, Up, Down }
-    public Vector3 _position = new Vector3(0f,0f, 0f);
-    public Vector3 _rotation = new Vector3(0f, 0f, 0f);
-    public Vector3 _scale = new Vector3(1f, 1f, 1f);
+    public Vector3 _position = Vector3.zero;
+    public Vector3 _rotation = Vector3.zero;
+    public Vector3 _scale = Vector3.one;
 
     static Presets _presets;
     /// <summary>
@@ -19,37 +19,25 @@ public class Presets
         switch (type)
         {
             case PresetType.None:
-                _presets.Init( new Vector3(0,0,0) ,new Vector3(0,0,0), new Vector3(1,1,1));
+                _presets.Init(Vector3.zero, Vector3.zero, Vector3.one);
                 break;
             case PresetType.Left:
-                Vector3 _posL = new Vector3(0, 0, 0);
                 // Every preset keeps position zero and scale one and only changes rotation,
                 // turning 90 degrees around Y for Left and Right or around Z for Up and Down.
-                Vector3 _rotL = new Vector3(0, 90, 0);
-                Vector3 _scaleL = new Vector3(1, 1, 1);
-                _presets.Init(_posL, _rotL, _scaleL);
+                _presets.Init(Vector3.zero, new Vector3(0, 90, 0), Vector3.one);
                 break;
             case PresetType.Right:
-                Vector3 _posR = new Vector3(0, 0, 0);
-                Vector3 _rotR = new Vector3(0, -90, 0);
-                Vector3 _scaleR = new Vector3(1, 1, 1);
-                _presets.Init(_posR, _rotR, _scaleR);
+                _presets.Init(Vector3.zero, new Vector3(0, -90, 0), Vector3.one);
                 break;
             case PresetType.Up:
-                Vector3 _posU = new Vector3(0, 0, 0);
-                Vector3 _rotU = new Vector3(0, 0, 90);
-                Vector3 _scaleU = new Vector3(1, 1, 1);
-                _presets.Init(_posU, _rotU, _scaleU);
+                _presets.Init(Vector3.zero, new Vector3(0, 0, 90), Vector3.one);
                 break;
             case PresetType.Down:
-                Vector3 _posD = new Vector3(0, 0, 0);
-                Vector3 _rotD = new Vector3(0, 0, -90);
-                Vector3 _scaleD = new Vector3(1, 1, 1);
-                _presets.Init(_posD, _rotD, _scaleD);
+                _presets.Init(Vector3.zero, new Vector3(0, 0, -90), Vector3.one);
                 break;
             // Values not listed fall back to the identity transform, the same as None.
             default:
-                _presets.Init(new Vector3(0, 0, 0), new Vector3(0, 0, 0), new Vector3(1, 1, 1));
+                _presets.Init(Vector3.zero, Vector3.zero, Vector3.one);
                 break;
         }
         return _presets;

@@ -88,7 +88,7 @@ public class StepLabels : MonoBehaviour
                 //If it doesn't have the Label Component add one.
                 if (_targetLabel == null)
                 {
-                    _targetLabel = (Label)_target.AddComponent(typeof(Label));
+                    _targetLabel = _target.AddComponent<Label>();
                 }
                 // Assign text value by looking at the label text value.
                 _targetLabel.label = currentLabels[i].text;
@@ -100,7 +100,7 @@ public class StepLabels : MonoBehaviour
                 {
                     // A MeshCollider is added only when the target has no collider of any kind, so
                     // an existing one is reused.
-                    _targetCollider = (MeshCollider)_target.AddComponent(typeof(MeshCollider));
+                    _targetCollider = _target.AddComponent<MeshCollider>();
                 }
                 // Enable the collider again
                 _targetCollider.enabled = true;

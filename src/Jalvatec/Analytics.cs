@@ -8,10 +8,9 @@ namespace Jalvatec
     {
         public static void ReportAnalytics(string reportName)
         {
-            string customEventName = reportName;
             // Each event carries the OS family, the active scene name as the course, and unscaled
             // seconds since startup.
-            AnalyticsEvent.Custom(customEventName, new Dictionary<string, object>
+            AnalyticsEvent.Custom(reportName, new Dictionary<string, object>
             {
                 {"Platform", SystemInfo.operatingSystemFamily },
                  {"Course", SceneManager.GetActiveScene().name},
