@@ -15,7 +15,7 @@ public class HSlide : ScriptableObject
     public List<CourseAnimation> animations;
     public List<SwapTarget> swapTargets;
     public Vector3 _position, _rotation;
-    public Vector3 _scale = new Vector3(1, 1, 1);
+    public Vector3 _scale = Vector3.one;
 
     public bool allowExamination;
     public List<InteractiveAttachment> interactiveAttachments;

@@ -29,7 +29,7 @@ public class Step {
     public Vector3 _position = Vector3.zero;
 
     [Tooltip("World Scale - Use to overwrite default Vector3.zero")]
-    public Vector3 _scale = new Vector3(1, 1, 1);
+    public Vector3 _scale = Vector3.one;
 
     [Tooltip("Rotation - Use to overwrite default Vector3.zero")]
     public Vector3 _rotation = Vector3.zero;
@@ -95,12 +95,12 @@ public class Step {
             GameObject _modelsGroup = GameObject.Find("Models");
             _modelsGroup.transform.position = Vector3.zero;
             _modelsGroup.transform.rotation = Quaternion.Euler(Vector3.zero);
-            _modelsGroup.transform.localScale = new Vector3(1, 1, 1);
+            _modelsGroup.transform.localScale = Vector3.one;
         }
 
         _position = Vector3.zero;
         _rotation = Vector3.zero;
-        _scale = new Vector3(1, 1, 1);
+        _scale = Vector3.one;
     }
     void OnValidate()
     {
