@@ -10,7 +10,7 @@ public class CourseTests : Play
     static string Material(string name) { return Get<Renderer>(name).materials[0].name; }
 
     [Fact]
-    public void J6_CourseNavigation()
+    public void CourseNavigation()
     {
         Open("Course");
         Assert.True(Active("Engine") && Active("Wheel") && !Active("Seat"));
@@ -36,7 +36,7 @@ public class CourseTests : Play
     }
 
     [Fact]
-    public void J7_CourseTexts()
+    public void CourseTexts()
     {
         Open("Course");
         Assert.Equal("Engine Tour", Text("CourseTitle"));
@@ -47,7 +47,7 @@ public class CourseTests : Play
     }
 
     [Fact]
-    public void J8_StepNavigationButtons()
+    public void StepNavigationButtons()
     {
         Open("Course");
         Assert.True(!Get<Button>("Back").interactable && Get<Button>("Next").interactable);
@@ -66,7 +66,7 @@ public class CourseTests : Play
     static Transform Row(int index) { return Get("Objectives").transform.GetChild(index); }
 
     [Fact]
-    public void J9_StepObjectives()
+    public void StepObjectives()
     {
         Open("Course");
         var engine = Get("Engine");
@@ -101,7 +101,7 @@ public class CourseTests : Play
     }
 
     [Fact]
-    public void J10_Labels()
+    public void Labels()
     {
         Open("Course");
         var engine = Get("Engine");
@@ -131,7 +131,7 @@ public class CourseTests : Play
     }
 
     [Fact]
-    public void J11_Popups()
+    public void Popups()
     {
         Open("Course");
         Assert.Equal("Welcome to the engine tour", Text("PopupTitle"));
@@ -147,7 +147,7 @@ public class CourseTests : Play
     }
 
     [Fact]
-    public void J12_PopoutPanel()
+    public void PopoutPanel()
     {
         Open("Course");
         var drawer = Get("Drawer").transform;

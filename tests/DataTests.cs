@@ -4,7 +4,7 @@ using Xunit;
 public class DataTests
 {
     [Fact]
-    public void J17_TransformPresets()
+    public void TransformPresets()
     {
         Assert.Equal("(0.00, 90.00, 0.00)", Presets.CreateInstance(Presets.PresetType.Left)._rotation.ToString());
         Assert.Equal("(0.00, -90.00, 0.00)", Presets.CreateInstance(Presets.PresetType.Right)._rotation.ToString());
@@ -16,7 +16,7 @@ public class DataTests
     }
 
     [Fact]
-    public void J18_AnimationAttachmentType()
+    public void AnimationAttachmentType()
     {
         var attachment = new AnimationAttachment { target = new GameObject("Hinge"), blendAnimation = new BlendAnimation(), mecAnimation = new MecAnimation() };
         attachment.type = Animation_Type.BLENDSHAPE;

@@ -6,7 +6,7 @@ using Xunit;
 public class StartupTests : Play
 {
     [Fact]
-    public void J1_StartupLoader()
+    public void StartupLoader()
     {
         Open("Initialization");
         Host.RunSeconds(1.1f);
@@ -39,7 +39,7 @@ public class StartupTests : Play
     }
 
     [Fact]
-    public void J2_CourseChoiceAndLoading()
+    public void CourseChoiceAndLoading()
     {
         Open("Menu");
         Run("click Course", "wait 1");
@@ -70,7 +70,7 @@ public class StartupTests : Play
     }
 
     [Fact]
-    public void J3_PlayModeSurvivesLoadsAndIsReplaced()
+    public void PlayModeSurvivesLoadsAndIsReplaced()
     {
         Course("VR");
         Assert.Equal(PlaySettings.Mode.VR, Object.FindObjectOfType<PlaySettings>().mode);
@@ -82,7 +82,7 @@ public class StartupTests : Play
     }
 
     [Fact]
-    public void J5_LaunchVrButtonNeedsARunningHeadset()
+    public void LaunchVrButtonNeedsARunningHeadset()
     {
         Open("Menu");
         Run("wait 0.1");
@@ -94,7 +94,7 @@ public class StartupTests : Play
     }
 
     [Fact]
-    public void J16_VersionLabel()
+    public void VersionLabel()
     {
         Open("Menu");
         Assert.Equal("v1.4.2", Text("Version"));

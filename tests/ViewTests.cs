@@ -8,7 +8,7 @@ using Xunit;
 public class ViewTests : Play
 {
     [Fact]
-    public void J4_DesktopLayout()
+    public void DesktopLayout()
     {
         Course("Desktop");
         Assert.False(XRSettings.enabled);
@@ -19,7 +19,7 @@ public class ViewTests : Play
     }
 
     [Fact]
-    public void J4_VrLayoutWithAndWithoutHeadset()
+    public void VrLayoutWithAndWithoutHeadset()
     {
         Course("VR");
         Assert.Contains("Initializing XR Failed", output.ToString());
@@ -61,7 +61,7 @@ public class ViewTests : Play
     }
 
     [Fact]
-    public void J4_MobileKeepsTheSavedLayout()
+    public void MobileKeepsTheSavedLayout()
     {
         Course("Mobile");
         Run("wait 0.6");
@@ -71,7 +71,7 @@ public class ViewTests : Play
     }
 
     [Fact]
-    public void J13_CameraZoom()
+    public void CameraZoom()
     {
         Course("Desktop");
         var camera = Get<Camera>("DesktopCamera");
@@ -105,7 +105,7 @@ public class ViewTests : Play
     }
 
     [Fact]
-    public void J14_AnimationScrubber()
+    public void AnimationScrubber()
     {
         Open("Course");
         var spin = Get<Slider>("SpinSlider");
@@ -141,7 +141,7 @@ public class ViewTests : Play
     }
 
     [Fact]
-    public void J15_ModelRotation()
+    public void ModelRotation()
     {
         Open("Course");
         var models = Get("Models").transform;
