@@ -64,10 +64,12 @@ namespace UnityEngine.AddressableAssets
             downloaded.Clear();
         }
 
+        static bool Known(string address) { return address != null && catalog.ContainsKey(address); }
+
         /// <summary>The bytes of the address not yet downloaded; 0 for one the catalog lacks.</summary>
         static long Missing(string address)
         {
-            return address != null && catalog.ContainsKey(address) && !downloaded.Contains(address) ? catalog[address].bytes : 0;
+            return Known(address) && !downloaded.Contains(address) ? catalog[address].bytes : 0;
         }
 
         static string Address(object key) { return (key as AssetReference)?.RuntimeKey as string ?? key as string; }
@@ -78,10 +80,9 @@ namespace UnityEngine.AddressableAssets
         public static AsyncOperationHandle<long> GetDownloadSizeAsync(object key)
         {
             var address = Address(key);
-            bool known = address != null && catalog.ContainsKey(address);
             return new AsyncOperationHandle<long>
             {
-                Status = known ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed,
+                Status = Known(address) ? AsyncOperationStatus.Succeeded : AsyncOperationStatus.Failed,
                 Result = Missing(address)
             };
         }
@@ -107,7 +108,7 @@ namespace UnityEngine.AddressableAssets
         static AsyncOperationHandle Download(string address, System.Action<string> then)
         {
             var handle = new AsyncOperationHandle { totalBytes = Missing(address) };
-            bool known = address != null && catalog.ContainsKey(address);
+            bool known = Known(address);
             Host.tickers.Add(() =>
             {
                 if (!known || !Host.HasScene(catalog[address].scene))

@@ -30,7 +30,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public float normalizedValue { get { return current; } set { this.value = value; } }
+        public float normalizedValue { get { return current; } }
     }
 
     public class Image : Behaviour
